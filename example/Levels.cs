@@ -10,7 +10,10 @@ public static class Levels {
 	}
 
 	static void Menu () {
-		Art(new GameObject("StartMenu").AddComponent<StartMenu>());
+		StartMenu menu = Art(new GameObject("StartMenu").AddComponent<StartMenu>());
+		foreach (GUIStyle style in new[] { menu._titleStyle, menu._buttonStyle, menu._smallStyle }) {
+			style.normal.textColor = new Color(1, 1, 1);
+		}
 	}
 
 	static void Arena () {

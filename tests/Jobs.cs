@@ -331,7 +331,7 @@ public class Rules {
 		Play.Load(1);
 		Play.Frames(140, "n", "h", "m", "g");
 		Play.Frames(12);
-		Assert.Empty(Engine.sounds.Where(s => s.clip != "sfxBounce"));
+		Assert.DoesNotContain(Engine.sounds, s => s.clip != "sfxBounce");
 		for (int tap = 0; tap < 7; tap++) {
 			Play.Frames(1, "n", "h", "m", "g");
 			Play.Frames(1);

@@ -48,7 +48,7 @@ namespace UnityEngine {
 			Send("Update");
 			foreach (var r in _routines.ToArray()) {
 				WaitForSeconds wait = r.routine.Current as WaitForSeconds;
-				if (wait != null && (wait._left -= Time.deltaTime) > 1e-4f) continue;
+				if (wait != null && frame < wait._frame) continue;
 				if (!r.owner.gameObject || !r.routine.MoveNext()) _routines.Remove(r);
 			}
 			draws.Clear();
@@ -59,7 +59,7 @@ namespace UnityEngine {
 
 		static List<Component> Live () {
 			List<Component> live = new List<Component>();
-			foreach (GameObject g in scene.ToArray()) {
+			foreach (GameObject g in scene) {
 				if (g) live.AddRange(g._components);
 			}
 			return live;

@@ -42,6 +42,7 @@ namespace UnityEngine {
 			_left = Duration;
 		}
 
+		// Called each frame, as a script's Update is
 		void Update () {
 			_left -= Time.deltaTime;
 		}
@@ -80,10 +81,11 @@ namespace UnityEngine {
 	}
 
 	public class WaitForSeconds {
-		internal float _left;
+		// The frame that the coroutine goes on in
+		internal readonly int _frame;
 
 		public WaitForSeconds (float seconds) {
-			_left = seconds;
+			_frame = Engine.frame + (int) Math.Ceiling(seconds / Time.deltaTime - 1e-3);
 		}
 	}
 
