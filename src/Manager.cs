@@ -63,6 +63,10 @@ public class Manager : MonoBehaviour {
 	/// A goal's _team is the side defending it, so the opposing side scores.
 	/// </summary>
 	public void Score (int team) {
+		// A goal during the score pause or the win countdown counts for nothing.
+		if(_scoreTimer > 0 || _winTimer > 0) {
+			return;
+		}
 		if(team == 0) {
 			_scores[1]++;
 		}

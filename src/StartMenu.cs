@@ -24,7 +24,7 @@ public class StartMenu : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Each key press starts a new coroutine; presses within 0.3 s can run several steps.
+		// Each key press starts a new coroutine, which takes the step of the screen it was pressed on.
 		if(Input.anyKeyDown) {
 			StartCoroutine(Next());
 		}
@@ -50,9 +50,10 @@ public class StartMenu : MonoBehaviour {
 	/// First press switches to the controls screen; the next loads scene index 1.
 	/// </summary>
 	IEnumerator Next () {
+		int state = State;
 		AudioSource.PlayClipAtPoint(_sfxSelect, transform.position);
 		yield return new WaitForSeconds(0.3f);
-		if(State == 0) {
+		if(state == 0) {
 			State = 1;
 			BG = bg2;
 		}

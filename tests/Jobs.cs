@@ -245,7 +245,13 @@ public class Jobs {
 		Assert.Equal(1, Play.Played("sfxGoal"));
 		Assert.Contains(("1", (Texture) null, new Color(1, 1, 1), new Rect(100, 0, 50, 50)), Engine.draws);
 		Assert.True(Play.Shown("SCORE!!!"));
-		Play.Frames(150);
+		// Out of the goal and back in during the pause: still one goal
+		Play.Put("Ball", 14, 6);
+		Play.Frames(1);
+		Play.Put("Ball", 37, 2);
+		Play.Frames(1);
+		Assert.Contains(("1", (Texture) null, new Color(1, 1, 1), new Rect(100, 0, 50, 50)), Engine.draws);
+		Play.Frames(148);
 		Assert.False(Play.Shown("SCORE!!!"));
 		Assert.True(Play.Shown("GET READY - 3"));
 		Assert.Equal(14, Play.Position("Ball").x);
@@ -379,15 +385,18 @@ public class Rules {
 		Play.Frames(5);
 		Assert.Equal(0, Play.Played("sfxGoal"));
 		for (int goal = 0; goal < 8; goal++) {
+			Play.Frames(151);
 			Play.Put("Ball", -9, 2);
-			Play.Frames(1);
-			Play.Put("Ball", 14, 6);
 			Play.Frames(1);
 		}
 		Assert.Equal(8, Play.Played("sfxGoal"));
-		Assert.Contains(("8", (Texture) null, new Color(1, 1, 1), new Rect(650, 0, 50, 50)), Engine.draws);
 		Assert.True(Play.Shown("BLUE WINS!!!"));
-		Play.Frames(298);
+		// Back in the goal during the win countdown: no ninth goal, and the menu comes on time
+		Play.Put("Ball", 14, 6);
+		Play.Frames(100);
+		Play.Put("Ball", -9, 2);
+		Play.Frames(198);
+		Assert.Contains(("8", (Texture) null, new Color(1, 1, 1), new Rect(650, 0, 50, 50)), Engine.draws);
 		Assert.NotNull(Play.Find("Manager"));
 		Play.Frames(3);
 		Assert.NotNull(Play.Find("StartMenu"));
