@@ -435,7 +435,7 @@ public class Character : MonoBehaviour {
 		}
 		
 		// hp
-		float hp = Mathf.Clamp((float)_hp / (float)_maxHp, 0, 1);
+		float hp = Mathf.Clamp((float)_hp / _maxHp, 0, 1);
 		Rect hpR = new Rect(14, _guiY-29, 124, 12);
 		
 		if(_ownerId == 0) {

@@ -28,10 +28,10 @@ public class GUISizer {
 				// Screen narrower than 4:3: fit the width and centre vertically; otherwise fit the
 				// height and centre horizontally.
 				if (r < WIDTH / HEIGHT) {
-						scale = (float)Screen.width / WIDTH;
+						scale = Screen.width / WIDTH;
 						trans.y += (Screen.height - HEIGHT * scale) * 0.5f;
 				} else {
-						scale = (float)Screen.height / HEIGHT;
+						scale = Screen.height / HEIGHT;
 						trans.x += (Screen.width - WIDTH * scale) * 0.5f;
 				}
 				m.SetTRS (trans, Quaternion.identity, Vector3.one * scale);
