@@ -262,9 +262,8 @@ public class Character : MonoBehaviour {
 	void Attacks () {
 		// spin
 		if(Input.GetButtonDown("Fire3 "+_ownerId) && _spinCooldown <= 0) {
-			Vector3 spinPosition = transform.position;
 			// Spin prefab is parented to the character so it follows it for its lifetime.
-			GameObject spin = (GameObject) GameObject.Instantiate(_attacks[0].gameObject, spinPosition, Quaternion.Euler(new Vector3(0, 90*_facing, 0)));
+			GameObject spin = (GameObject) GameObject.Instantiate(_attacks[0].gameObject, transform.position, Quaternion.Euler(new Vector3(0, 90*_facing, 0)));
 			spin.GetComponent<SpinAttack>()._owner = this;
 			spin.transform.parent = transform;
 			

@@ -50,7 +50,6 @@ public class GUISizer {
 	/// </summary>
 	public static void DrawOutline (Rect position, string text, GUIStyle style, Color outColor, Color inColor)
 	{
-		GUIStyle styleBackup = style;
 		style.normal.textColor = outColor;
 		position.x--;
 		GUI.Label(position, text, style);
@@ -64,6 +63,5 @@ public class GUISizer {
 		position.y--;
 		style.normal.textColor = inColor;
 		GUI.Label(position, text, style);
-		style = styleBackup;
 	}
 }
