@@ -31,13 +31,13 @@ public class SpinAttack : Attack {
 					if(collider.GetComponent<Ball>() || collider.GetComponent<Character>()) {
 						if(collider.GetComponent<Ball>()) {
 							collider.GetComponent<Ball>().CancelAll();
-							collider.collider.GetComponent<Ball>().PlayBounce();
+							collider.GetComponent<Ball>().PlayBounce();
 							collider.rigidbody.AddForce(pushDir * _pushForce);
 							GameObject.Instantiate(_ballHitFx, collider.transform.position, Quaternion.identity);
 						}
 						if(collider.GetComponent<Character>()) {
-							collider.collider.GetComponent<Character>().Damage(15);
-							collider.collider.GetComponent<Character>().Stun(0.3f);
+							collider.GetComponent<Character>().Damage(15);
+							collider.GetComponent<Character>().Stun(0.3f);
 							// Characters get a tenth of the ball's push force.
 							collider.GetComponent<Character>().AddForce(pushDir*(_pushForce/10));
 							GameObject.Instantiate(_hitFx, collider.transform.position, Quaternion.identity);

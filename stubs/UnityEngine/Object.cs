@@ -104,7 +104,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
