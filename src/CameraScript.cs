@@ -40,11 +40,11 @@ public class CameraScript : MonoBehaviour {
         // Moves at a fixed 30 units per second toward the centre, and only when more than 2 units
         // away.
         if (Vector3.Distance(transform.position, targetVect) > 2) {
-            var targetDist = Vector3.Normalize(targetVect - transform.position);
-            var finalPosX = transform.position.x + targetDist.x*Time.deltaTime*_followSpeed;
+            var targetDir = Vector3.Normalize(targetVect - transform.position);
+            var finalPosX = transform.position.x + targetDir.x*Time.deltaTime*_followSpeed;
             // A step that would leave x between -13 and 41 is skipped whole, y movement included.
             if (finalPosX > -13 && finalPosX < 41) {
-                transform.Translate(new Vector3(targetDist.x, targetDist.y, 0) * Time.deltaTime * _followSpeed);
+                transform.Translate(new Vector3(targetDir.x, targetDir.y, 0) * Time.deltaTime * _followSpeed);
             }
         }
     }
